@@ -37,10 +37,7 @@ public class KBiTipOcTests : IDisposable
     [Fact]
     public void ProgramLogin_devuelve_el_usuario()
     {
-        object dataOut;
-        string error;
-        Assert.Equal(0, Login("ana", "clave", out dataOut, out error));
-        Assert.Equal(new object[] { "ana" }, (object[])dataOut);
+        Assert.Equal(new object[] { "ana" }, Entra());
     }
 
     [Fact]
