@@ -8,7 +8,7 @@ namespace KBiTipOcBD
     [Guid("5BB6B3BB-B2B8-4980-B5F7-C5A26598225B")]
     public interface IKBiTipOc
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string host, string port);
         Int32 ProgramLogin(Object p_data_in, out Object p_data_out, out String p_txtError);
         Int32 Generic(Object pDataIN, out Object pDataOUT);
         System.DateTime BuscarFechaServidor();

@@ -10,8 +10,8 @@ namespace KBiTipOcBD
     [ProgId("KBiTipOcBD.KBiTipOc")]
     public class KBiTipOc : IKBiTipOc, Midas.IAppServer, IDisposable
     {
-        string g_valueA;
-        string g_valueB;
+        string g_host;
+        string g_port;
 
         ServiceReference.IKBiTipOcWCF com;
         object g_data_in;
@@ -558,7 +558,7 @@ namespace KBiTipOcBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
 
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
@@ -566,11 +566,11 @@ namespace KBiTipOcBD
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string host, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            com = new ServiceWrapper<ServiceReference.IKBiTipOcWCF>(valueA, valueB).Channel;
+            g_host = host;
+            g_port = port;
+            com = new ServiceWrapper<ServiceReference.IKBiTipOcWCF>(host, port).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
