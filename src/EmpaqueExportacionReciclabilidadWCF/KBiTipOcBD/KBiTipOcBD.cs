@@ -102,7 +102,7 @@ namespace KBiTipOcBD
             {
                 object result;
                 result = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref Params_, ref OwnerData);
-                Params = ""; ;
+                Params = "";
                 return result;
             }
             catch (System.ServiceModel.FaultException fex)
@@ -145,10 +145,7 @@ namespace KBiTipOcBD
 
             try
             {
-                object result;
-
-                result = com.AS_DataRequest(ProviderName, Data_);
-                return result;
+                return com.AS_DataRequest(ProviderName, Data_);
 
             }
             catch (System.ServiceModel.FaultException ex)
@@ -159,9 +156,7 @@ namespace KBiTipOcBD
             {
 
                 InicializaServer();
-                object result;
-                result = com.AS_DataRequest(ProviderName, Data_);
-                return result;
+                return com.AS_DataRequest(ProviderName, Data_);
 
 
 
@@ -180,9 +175,7 @@ namespace KBiTipOcBD
         {
             try
             {
-                object result;
-                result = com.AS_GetProviderNames();
-                return result;
+                return com.AS_GetProviderNames();
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -192,9 +185,7 @@ namespace KBiTipOcBD
             {
 
                 InicializaServer();
-                object result;
-                result = com.AS_GetProviderNames();
-                return result;
+                return com.AS_GetProviderNames();
 
 
 
@@ -213,9 +204,7 @@ namespace KBiTipOcBD
         {
             try
             {
-                object result;
-                result = com.AS_GetParams(ProviderName, ref OwnerData);
-                return result;
+                return com.AS_GetParams(ProviderName, ref OwnerData);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -225,9 +214,7 @@ namespace KBiTipOcBD
             {
 
                 InicializaServer();
-                object result;
-                result = com.AS_GetParams(ProviderName, ref OwnerData);
-                return result;
+                return com.AS_GetParams(ProviderName, ref OwnerData);
 
 
 
@@ -246,9 +233,7 @@ namespace KBiTipOcBD
         {
             try
             {
-                object result;
-                result = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-                return result;
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -258,9 +243,7 @@ namespace KBiTipOcBD
             {
 
                 InicializaServer();
-                object result;
-                result = com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
-                return result;
+                return com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
 
 
 
@@ -464,8 +447,7 @@ namespace KBiTipOcBD
             try
             {
                 object[] localDataIN = (object[])pDataIN;
-                Int32 localResult = com.GenerarRMT(localDataIN);
-                return localResult;
+                return com.GenerarRMT(localDataIN);
             }
             catch (System.ServiceModel.FaultException ex)
             {
